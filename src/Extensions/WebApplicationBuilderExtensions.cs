@@ -1,3 +1,4 @@
+using DormeVik.Contracts;
 using DormeVik.Data.Contracts;
 using DormeVik.Repositories;
 using DormeVik.Repositories.Contracts;
@@ -23,6 +24,8 @@ public static class WebApplicationBuilderExtensions
     {
         // Scoped so each request gets its own context, disposed when the request ends.
         services.AddScoped(typeof(IWithTranslationsDbContext), typeof(TDbContext));
+        // The repositories read and add through ITranslationsManager: that is the same context.
+        services.AddScoped<ITranslationsManager>((s) => s.GetRequiredService<IWithTranslationsDbContext>());
         services.AddScoped(typeof(TTranslationsService));
         if (singleton == true)
         {

@@ -1,3 +1,4 @@
+using DormeVik.Contracts;
 using DormeVik.Models.Contracts;
 
 namespace DormeVik.Data.Contracts;
@@ -5,20 +6,20 @@ namespace DormeVik.Data.Contracts;
 /// <summary>
 /// Represents a database context that provides access to translations.
 /// </summary>
-public interface IWithTranslationsDbContext : IDisposable
+public interface IWithTranslationsDbContext : IDisposable, ITranslationsManager
 {
     /// <summary>
     /// Gets all the translations from the database context.
     /// </summary>
     /// <returns>A task that represents the asynchronous operation. The task result contains a list of <see cref="ITranslation"/> objects.</returns>
-    Task<List<ITranslation>> GetTranslations();
+    new Task<List<ITranslation>> GetTranslations();
 
     /// <summary>
     /// Retrieves a translation by its name.
     /// </summary>
     /// <param name="name">The name of the translation.</param>
     /// <returns>A task that represents the asynchronous operation. The task result contains the translation if found; otherwise, null.</returns>
-    Task<ITranslation?> GetTranslationByName(string name);
+    new Task<ITranslation?> GetTranslationByName(string name);
 
     /// <summary>
     /// Adds a translation to the database context.
@@ -26,5 +27,5 @@ public interface IWithTranslationsDbContext : IDisposable
     /// <param name="name">The name of the translation.</param>
     /// <param name="value">The value of the translation. (optional)</param>
     /// <returns>A task that represents the asynchronous operation. The task result contains the added translation.</returns>
-    Task<ITranslation> AddTranslation(string name, string? value = null);
+    new Task<ITranslation> AddTranslation(string name, string? value = null);
 }
