@@ -67,9 +67,7 @@ namespace DormeVik.Repositories
 
             if (translation is not null) return translation;
 
-            translation = await translationsManager.AddTranslation(name, value);
-
-            return translation;
+            return await translationsManager.AddTranslation(name, value);
         }
 
         #endregion
